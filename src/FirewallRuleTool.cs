@@ -592,7 +592,7 @@ if(!interfNotEmpty.EvaluateEquality(FirewallRuleTool.o_interf, ""))
 
 [Microsoft.JScript.JSFunctionAttribute(Microsoft.JScript.JSFunctionAttributeEnum.HasThisObject | Microsoft.JScript.JSFunctionAttributeEnum.HasEngine)]
 public static void conShow(object  @this, Microsoft.JScript.Vsa.VsaEngine engine){
-FunctionObject filterFunction = FunctionExpression.JScriptFunctionExpression(typeof(FirewallRuleTool).TypeHandle, "anonymous 1", "conShow.anonymous 1", new string[]{"item"}, new JSLocalField[]{new JSLocalField("item", typeof(object).TypeHandle, (byte)0)}, false, false, "function(item){\r\n//XXXXX consider to join next lines\r\n    if(usrConsub==null) echo(item);\r\n//    else if(RegExp(usrConsub, \"i\").test(item)) echo(\"\\\"\\\"\" + item + \"\\\"\\\"\" );\r\n    else if(RegExp(usrConsub, \"i\").test(item)) echo( item  );\r\n  }", engine);
+FunctionObject filterFunction = FunctionExpression.JScriptFunctionExpression(typeof(FirewallRuleTool).TypeHandle, "anonymous 1", "EchoIfMatchesFilter", new string[]{"item"}, new JSLocalField[]{new JSLocalField("item", typeof(object).TypeHandle, (byte)0)}, false, false, "function(item){\r\n//XXXXX consider to join next lines\r\n    if(usrConsub==null) echo(item);\r\n//    else if(RegExp(usrConsub, \"i\").test(item)) echo(\"\\\"\\\"\" + item + \"\\\"\\\"\" );\r\n    else if(RegExp(usrConsub, \"i\").test(item)) echo( item  );\r\n  }", engine);
 Map(((IActivationObject)engine.ScriptObjectStackTop()).GetDefaultThisObject(), engine, FirewallRuleTool.InterfaceArray, new Microsoft.JScript.Closure(filterFunction));
 }
 
@@ -1214,7 +1214,7 @@ FirewallRuleTool.quit(((IActivationObject)engine.ScriptObjectStackTop()).GetDefa
 [Microsoft.JScript.JSFunctionAttribute(Microsoft.JScript.JSFunctionAttributeEnum.HasThisObject | Microsoft.JScript.JSFunctionAttributeEnum.HasEngine)]
 public static void isConn(object  @this, Microsoft.JScript.Vsa.VsaEngine engine, Object sCons){
 LateBinding splitCall = new LateBinding("split");
-FunctionObject checkFunction = FunctionExpression.JScriptFunctionExpression(typeof(FirewallRuleTool).TypeHandle, "anonymous 0", "isConn.anonymous 0", new string[]{"item"}, new JSLocalField[]{new JSLocalField("item", typeof(object).TypeHandle, (byte)0)}, false, false, "function(item) {\r\n    if(indexOf(InterfaceArray, item)==-1)\r\n      ShowUsage(\"Connection/Interface \" + item + \" does not exist\");\r\n  }", engine);
+FunctionObject checkFunction = FunctionExpression.JScriptFunctionExpression(typeof(FirewallRuleTool).TypeHandle, "anonymous 0", "CheckInterfaceExists", new string[]{"item"}, new JSLocalField[]{new JSLocalField("item", typeof(object).TypeHandle, (byte)0)}, false, false, "function(item) {\r\n    if(indexOf(InterfaceArray, item)==-1)\r\n      ShowUsage(\"Connection/Interface \" + item + \" does not exist\");\r\n  }", engine);
 splitCall.obj=Convert.ToObject(sCons, engine);
 FirewallRuleTool.usrInterfaceArray=splitCall.Call(new object[] { ","}, false, false, engine);
 forEach(((IActivationObject)engine.ScriptObjectStackTop()).GetDefaultThisObject(), engine, FirewallRuleTool.usrInterfaceArray, new Microsoft.JScript.Closure(checkFunction));
