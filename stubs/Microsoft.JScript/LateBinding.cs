@@ -113,7 +113,6 @@ internal sealed class HostMethod : ScriptFunction {
   }
 
   internal override object Call(object thisob, object[] arguments) {
-    if (methods.Length == 0) throw new MissingMethodException("Object doesn't support this property or method");
     return thisFirst ? LateBinding.Invoke(methods, null, arguments.Prepend(thisob).ToArray()) : LateBinding.Invoke(methods, thisob, arguments);
   }
 }
