@@ -21,14 +21,14 @@ public sealed class LateBinding {
       if (name == "length") return (double)text.Length;
       return new HostMethod(Find(typeof(StringPrototype).GetMethods(BindingFlags.Public | BindingFlags.Static), name), true);
     }
-    PropertyInfo property = Find(obj.GetType().GetProperties(), name).FirstOrDefault(p => p.GetIndexParameters().Length == 0);
+    PropertyInfo property = Property();
     if (property != null) return property.GetValue(obj, BindingFlags.DoNotWrapExceptions, null, null, null);
     MethodInfo[] methods = Find(obj.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance), name);
     return methods.Length > 0 ? new HostMethod(methods, false) : null;
   }
 
   public void SetValue(object value) {
-    PropertyInfo property = Find(obj.GetType().GetProperties(), name).First(p => p.GetIndexParameters().Length == 0);
+    PropertyInfo property = Property();
     property.SetValue(obj, Coerce(value, property.PropertyType), BindingFlags.DoNotWrapExceptions, null, null, null);
   }
 
@@ -46,6 +46,11 @@ public sealed class LateBinding {
     }
     if (val is ScriptFunction function) return function.Call(thisob, arguments);
     throw new InvalidOperationException("Function expected");
+  }
+
+  // The property of obj that the name finds, leaving indexers out.
+  private PropertyInfo Property() {
+    return Find(obj.GetType().GetProperties(), name).FirstOrDefault(p => p.GetIndexParameters().Length == 0);
   }
 
   private static T[] Find<T>(T[] members, string name) where T : MemberInfo {
