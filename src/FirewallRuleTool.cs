@@ -725,7 +725,6 @@ else
       }
       if(Convert.ToBoolean(FirewallRuleTool.o_long, true))
       {
-        string text = Convert.ToString(str, true);
         string prefix = Convert.ToString(name, true);
         description.obj=Convert.ToObject(rule, engine);
         string descriptionText = Convert.ToString(description.GetNonMissingValue(), true);
@@ -735,7 +734,7 @@ else
         string applicationText = Convert.ToString(applicationName.GetNonMissingValue(), true);
         serviceName.obj=Convert.ToObject(rule, engine);
         string serviceText = Convert.ToString(serviceName.GetNonMissingValue(), true);
-        str=Plus.DoOp(text, "\n"+prefix+"Description:\t\t"+descriptionText+"\n"+prefix+"Profiles:\t\t"+profilesText+"\n"+prefix+"Application Name:\t"+applicationText+"\n"+prefix+"Service Name:\t\t"+serviceText+"\n"+prefix+"Protocol:\t\t");
+        str=Plus.DoOp(Convert.ToString(str, true), "\n"+prefix+"Description:\t\t"+descriptionText+"\n"+prefix+"Profiles:\t\t"+profilesText+"\n"+prefix+"Application Name:\t"+applicationText+"\n"+prefix+"Service Name:\t\t"+serviceText+"\n"+prefix+"Protocol:\t\t");
 
         protocolSwitch.obj=Convert.ToObject(rule, engine);
         object protocol = protocolSwitch.GetNonMissingValue();
@@ -765,7 +764,6 @@ else
         protocolUdp.obj=Convert.ToObject(rule, engine);
         if(tcpEquals.EvaluateEquality(protocolTcp.GetNonMissingValue(), FirewallRuleTool.NET_FW_IP_PROTOCOL_TCP) || udpEquals.EvaluateEquality(protocolUdp.GetNonMissingValue(), FirewallRuleTool.NET_FW_IP_PROTOCOL_UDP))
         {
-          string portsText = Convert.ToString(str, true);
           localPorts.obj=Convert.ToObject(rule, engine);
           string localPortsText = Convert.ToString(localPorts.GetNonMissingValue(), true);
           remotePorts.obj=Convert.ToObject(rule, engine);
@@ -774,16 +772,15 @@ else
           string localAddressesText = Convert.ToString(localAddresses.GetNonMissingValue(), true);
           remoteAddresses.obj=Convert.ToObject(rule, engine);
           string remoteAddressesText = Convert.ToString(remoteAddresses.GetNonMissingValue(), true);
-          str=Plus.DoOp(portsText, "\n"+prefix+"Local Ports:\t\t"+localPortsText+"\n"+prefix+"Remote Ports:\t\t"+remotePortsText+"\n"+prefix+"LocalAddresses:\t\t"+localAddressesText+"\n"+prefix+"RemoteAddresses:\t"+remoteAddressesText);
+          str=Plus.DoOp(Convert.ToString(str, true), "\n"+prefix+"Local Ports:\t\t"+localPortsText+"\n"+prefix+"Remote Ports:\t\t"+remotePortsText+"\n"+prefix+"LocalAddresses:\t\t"+localAddressesText+"\n"+prefix+"RemoteAddresses:\t"+remoteAddressesText);
         }
 
         protocolIcmpv4.obj=Convert.ToObject(rule, engine);
         protocolIcmpv6.obj=Convert.ToObject(rule, engine);
         if(icmpv4Equals.EvaluateEquality(protocolIcmpv4.GetNonMissingValue(), FirewallRuleTool.NET_FW_IP_PROTOCOL_ICMPv4) || icmpv6Equals.EvaluateEquality(protocolIcmpv6.GetNonMissingValue(), FirewallRuleTool.NET_FW_IP_PROTOCOL_ICMPv6))
         {
-          string icmpText = Convert.ToString(str, true);
           icmpTypesAndCodes.obj=Convert.ToObject(rule, engine);
-          str=Plus.DoOp(icmpText, "\n"+prefix+"ICMP Type and Code:\t\t"+Convert.ToString(icmpTypesAndCodes.GetNonMissingValue(), true));
+          str=Plus.DoOp(Convert.ToString(str, true), "\n"+prefix+"ICMP Type and Code:\t\t"+Convert.ToString(icmpTypesAndCodes.GetNonMissingValue(), true));
         }
 
         direction.obj=Convert.ToObject(rule, engine);
@@ -797,12 +794,11 @@ else
           str=Plus.DoOp(Convert.ToString(str, true), "\n"+prefix+"Direction:\t\tOut");
         }
 
-        string stateText = Convert.ToString(str, true);
         enabled.obj=Convert.ToObject(rule, engine);
         string enabledText = Convert.ToString(enabled.GetNonMissingValue(), true);
         edgeTraversal.obj=Convert.ToObject(rule, engine);
         string edgeText = Convert.ToString(edgeTraversal.GetNonMissingValue(), true);
-        str=Plus.DoOp(stateText, "\n"+prefix+"Enabled:\t\t"+enabledText+"\n"+prefix+"Edge Traversal:\t\t"+edgeText);
+        str=Plus.DoOp(Convert.ToString(str, true), "\n"+prefix+"Enabled:\t\t"+enabledText+"\n"+prefix+"Edge Traversal:\t\t"+edgeText);
 
         action.obj=Convert.ToObject(rule, engine);
         object ruleAction = action.GetNonMissingValue();
@@ -815,18 +811,16 @@ else
           str=Plus.DoOp(Convert.ToString(str, true), "\n"+prefix+"Action:\t\t\tBlock");
         }
 
-        string groupText = Convert.ToString(str, true);
         grouping.obj=Convert.ToObject(rule, engine);
         string groupingText = Convert.ToString(grouping.GetNonMissingValue(), true);
         interfaceTypes.obj=Convert.ToObject(rule, engine);
         string interfaceTypesText = Convert.ToString(interfaceTypes.GetNonMissingValue(), true);
-        str=Plus.DoOp(groupText, "\n"+prefix+"Grouping:\t\t"+groupingText+"\n"+prefix+"Interface Types:\t"+interfaceTypesText);
+        str=Plus.DoOp(Convert.ToString(str, true), "\n"+prefix+"Grouping:\t\t"+groupingText+"\n"+prefix+"Interface Types:\t"+interfaceTypesText);
 
         if(!Equality.JScriptEquals(ruleInterfaces, System.DBNull.Value))
         {
-          string interfacesText = Convert.ToString(str, true);
           joinCall.obj=Convert.ToObject(ruleInterfaces, engine);
-          str=Plus.DoOp(interfacesText, "\n"+prefix+"Interfaces:\t\t"+Convert.ToString(joinCall.Call(new object[0], false, false, engine), true));
+          str=Plus.DoOp(Convert.ToString(str, true), "\n"+prefix+"Interfaces:\t\t"+Convert.ToString(joinCall.Call(new object[0], false, false, engine), true));
         }
         else
         {
