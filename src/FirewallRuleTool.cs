@@ -373,11 +373,9 @@ while(true)
     break;
   }
   pushCall.obj=Convert.ToObject(InterfaceArray, engine);
-  object[] pushArgs = new object[1];
   itemCall.obj=enumerator;
   nameProperty.obj=Convert.ToObject(LateBinding.CallValue(enumerator, itemCall.GetNonMissingValue(), new object[0], false, false, engine), engine);
-  pushArgs[0] = nameProperty.GetNonMissingValue();
-  pushCall.Call(pushArgs, false, false, engine);
+  pushCall.Call(new object[] { nameProperty.GetNonMissingValue()}, false, false, engine);
   moveNextCall.obj=enumerator;
   LateBinding.CallValue(enumerator, moveNextCall.GetNonMissingValue(), new object[0], false, false, engine);
 }
@@ -1131,10 +1129,8 @@ LateBinding unnamedPush = new LateBinding("push");
 FirewallRuleTool.ScriptPath=LateBinding.CallValue(((IActivationObject)engine.ScriptObjectStackTop()).GetGlobalScope(), Environment.GetCommandLineArgs(), new object[] { 0}, false, true, engine);
 FirewallRuleTool.Args=ArrayPrototype.slice(Convert.ToObject2(Environment.GetCommandLineArgs(), engine), engine, 1d, Missing.Value);
 scriptPathSlice.obj=Convert.ToObject(FirewallRuleTool.ScriptPath, engine);
-object[] sliceArgs = new object[1];
 lastIndexOfCall.obj=Convert.ToObject(FirewallRuleTool.ScriptPath, engine);
-sliceArgs[0] = afterSeparator.EvaluatePlus(lastIndexOfCall.Call(new object[]{ "\\"}, false, false, engine), 1);
-FirewallRuleTool.ScriptName=scriptPathSlice.Call(sliceArgs, false, false, engine);
+FirewallRuleTool.ScriptName=scriptPathSlice.Call(new object[] { afterSeparator.EvaluatePlus(lastIndexOfCall.Call(new object[]{ "\\"}, false, false, engine), 1)}, false, false, engine);
 index=0;
 while(true)
 {
@@ -1309,11 +1305,8 @@ while(true)
     break;
   }
   pushCall.obj=newArray;
-  object pushFunction = pushCall.GetNonMissingValue();
-  object[] pushArgs = new object[1];
   callCall.obj=Convert.ToObject(fun, engine);
-  pushArgs[0] = callCall.Call(new object[] { arr, LateBinding.CallValue(((IActivationObject)engine.ScriptObjectStackTop()).GetDefaultThisObject(), arr, new object[] { index}, false, true, engine), index, arr}, false, false, engine);
-  LateBinding.CallValue(newArray, pushFunction, pushArgs, false, false, engine);
+  pushCall.Call(new object[] { callCall.Call(new object[] { arr, LateBinding.CallValue(((IActivationObject)engine.ScriptObjectStackTop()).GetDefaultThisObject(), arr, new object[] { index}, false, true, engine), index, arr}, false, false, engine)}, false, false, engine);
   index+=1;
 }
 return newArray;
