@@ -576,7 +576,7 @@ while(true)
     }
     else
     {
-      FirewallRuleTool.ShowUsage(((IActivationObject)engine.ScriptObjectStackTop()).GetDefaultThisObject(), engine, "Unused option: "+Convert.ToString(LateBinding.CallValue(((IActivationObject)engine.ScriptObjectStackTop()).GetDefaultThisObject(), FirewallRuleTool.ArgsKey, new object[] { index}, false, true, engine), true));
+      FirewallRuleTool.ShowUsage(((IActivationObject)engine.ScriptObjectStackTop()).GetDefaultThisObject(), engine, "Unused option: "+Convert.ToString(key, true));
     }
   }
   index+=1;
