@@ -21,7 +21,7 @@ public class PolicyTests : IDisposable {
   [Fact]
   public void RuleAdd_StoresRulesThatRuleShowDetails() {
     var (added, _) = winfire.Run("/ra:web", "/tcp", "/lp:8080", "/enab", "/if:lo", "/desc:Web server", "/app:/usr/sbin/nginx");
-    winfire.Run("/ra:192.0.2.53", "/rule-add:dns", "/udp", "/rp:53", "/dir-out", "/blk", "/prof-domain", "/prof-public");
+    winfire.Run("/ra:192.0.2.53", "/rule-add:dns", "/udp", "/rp:53", "/dir-out", "/blk", "/prof-domain", "/prof-public", "/itype-remote", "/itype-lan");
     winfire.Run("/ra:ping", "/icmp4", "/icmptype:8:*");
     winfire.Run("/ra:db", "/tcp", "/ra:192.0.2.5");
 
@@ -31,7 +31,7 @@ public class PolicyTests : IDisposable {
       "Enabled:\t\ttrue", "Action:\t\t\tAllow", "Interfaces:\t\tlo" }, winfire.Run("/rs:web").Out.ToHashSet());
     Assert.Superset(new HashSet<string> { "dns", "Protocol:\t\tUDP", "Remote Ports:\t\t53", "Direction:\t\tOut",
       "Action:\t\t\tBlock", "Profiles:\t\tDomain Profile, Public Profile", "Interfaces:\t\tAll",
-      "RemoteAddresses:\t192.0.2.53" }, winfire.Run("/rs:dns").Out.ToHashSet());
+      "RemoteAddresses:\t192.0.2.53", "Interface Types:\tRemoteAccess,Lan" }, winfire.Run("/rs:dns").Out.ToHashSet());
     Assert.Superset(new HashSet<string> { "ping", "Protocol:\t\tICMPv4", "ICMP Type and Code:\t\t8:*" }, winfire.Run("/rs:ping").Out.ToHashSet());
     Assert.Contains("RemoteAddresses:\t192.0.2.5", winfire.Run("/rs:db").Out);
   }
