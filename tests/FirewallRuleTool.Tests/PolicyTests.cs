@@ -47,8 +47,8 @@ public class PolicyTests : IDisposable {
     Assert.Equal(2, listed.Count(line => line == "====="));
     Assert.All(listed.TakeWhile(line => line != "====="), line => Assert.StartsWith("web==", line));
     Assert.All(listed.SkipWhile(line => line != "=====").Skip(1).SkipLast(1), line => Assert.StartsWith("dns==", line));
-    Assert.Equal("web", onLo[0]);
-    Assert.DoesNotContain("dns", onLo);
+    Assert.Equal(new[] { "web", "dns" }, winfire.Run("/rs").Out);
+    Assert.Equal(new[] { "web" }, onLo);
   }
 
   [Fact]
