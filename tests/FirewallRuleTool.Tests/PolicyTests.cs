@@ -62,6 +62,7 @@ public class PolicyTests : IDisposable {
 
   [Theory]
   [InlineData("/rule-add requires /name", "/ra:")]
+  [InlineData("/rule-add requires /name", "/ra", "/tcp")]
   [InlineData("\nDid you add a proper /prot-* option?\n", "/ra:bad", "/lp:80")]
   public void RuleAdd_RefusesARuleItCannotMake(string message, params string[] args) {
     var (_, error) = winfire.Run(args);
