@@ -23,7 +23,7 @@ public class PolicyTests : IDisposable {
     var (added, _) = winfire.Run("/ra:web", "/tcp", "/lp:8080", "/enab", "/if:lo", "/desc:Web server", "/app:/usr/sbin/nginx");
     winfire.Run("/ra:192.0.2.53", "/rule-add:dns", "/udp", "/rp:53", "/dir-out", "/blk", "/prof-domain", "/prof-public", "/itype-remote", "/itype-lan");
     winfire.Run("/ra:ping", "/icmp4", "/icmptype:8:*");
-    winfire.Run("/ra:db", "/tcp", "/ra:192.0.2.5");
+    winfire.Run("/ra:db", "/tcp", "/ra:192.0.2.5", "/if");
 
     Assert.Equal(new[] { "Using profile: Private Profile", "if: lo" }, added);
     Assert.Superset(new HashSet<string> { "web", "Description:\t\tWeb server", "Profiles:\t\tPrivate Profile",
@@ -47,7 +47,7 @@ public class PolicyTests : IDisposable {
     Assert.Equal(2, listed.Count(line => line == "====="));
     Assert.All(listed.TakeWhile(line => line != "====="), line => Assert.StartsWith("web==", line));
     Assert.All(listed.SkipWhile(line => line != "=====").Skip(1).SkipLast(1), line => Assert.StartsWith("dns==", line));
-    Assert.Equal(new[] { "web", "dns" }, winfire.Run("/rs").Out);
+    Assert.Equal(new[] { "web", "dns" }, winfire.Run("/rs", "/if").Out);
     Assert.Equal(new[] { "web" }, onLo);
   }
 
